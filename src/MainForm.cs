@@ -2222,7 +2222,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                             break;
                         }
                         // Both ON and OFF units default to "s".
-                        stags[0] = ""; stags[1] = ""; stags[2] = "s"; stags[3] = "s";
+                        stags[0] = ""; stags[1] = ""; stags[2] = "s"; stags[4] = "s";
                         if (node.Tag != null)
                         {//pobranie wartosci czasu i jednostki z istniejacego parent tag`a
                             stags = node.Tag.ToString().Split(';');
@@ -2232,7 +2232,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                             offvalue = Convert.ToInt32(stags[5]);
                         }
                       
-                        DualNumBox dlg_dual = new DualNumBox("Podaj czasy załączenia (ON) i przerwy (OFF)", onvalue, stags[2], offvalue, stags[3]);
+                        DualNumBox dlg_dual = new DualNumBox("Podaj czasy załączenia (ON) i przerwy (OFF)", onvalue, stags[2], offvalue, stags[4]);
                         if (dlg_dual.ShowDialog() == DialogResult.OK)//przycisk zatwierdz dialog
                         {
                             if (create == true)
