@@ -142,7 +142,7 @@ namespace DiagramEditor.Tests
                 Assert.DoesNotContain(first, editor.Nodes);
                 Assert.Equal("M1", second.Text);
 
-                Ui.Run(() => editor.Mouse(MouseButtons.Middle, new PointF(430, 440)));
+                editor.Mouse(MouseButtons.Middle, new PointF(430, 440));
                 Assert.Equal(90, second.RotationAngle);
                 editor.Key(Keys.Control | Keys.A);
                 Assert.True(editor.Nodes.All(n => n.Selected));

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
@@ -100,13 +101,15 @@ namespace DiagramEditor.Tests
             return form => Controls<Button>(form).First(b => b.Text == text).PerformClick();
         }
 
+        public static readonly Action<Form> OK = form => Controls<Button>(form).First(b => b.DialogResult == DialogResult.OK).PerformClick();
+
         /// <summary>Picks an item of an InputDialog and presses OK.</summary>
         public static Action<Form> Choose(int index)
         {
             return form =>
             {
                 Controls<ComboBox>(form).First().SelectedIndex = index;
-                Button("OK")(form);
+                OK(form);
             };
         }
 
@@ -122,7 +125,7 @@ namespace DiagramEditor.Tests
                     fields[i].Value = values[i];
                 for (int i = 0; i < units.Length; i++)
                     boxes[i].SelectedItem = units[i];
-                Button("OK")(form);
+                OK(form);
             };
         }
 
@@ -140,7 +143,7 @@ namespace DiagramEditor.Tests
                 List<TextBox> boxes = Controls<TextBox>(form).OrderBy(c => c.Top).ToList();
                 for (int i = 0; i < lines.Length; i++)
                     boxes[i].Text = lines[i];
-                Button("OK")(form);
+                OK(form);
             };
         }
 
@@ -228,7 +231,7 @@ namespace DiagramEditor.Tests
             Ui.Run(() =>
             {
                 Form.blockstree.SelectedNode = Leaves(Form.blockstree.Nodes).First(n => (string)n.Tag == kind);
-                Mouse(MouseButtons.Right, new PointF(x, y));
+                Press(MouseButtons.Right, new PointF(x, y));
             }, answers);
             return Nodes.FirstOrDefault(n => n.Bounds.Location == new PointF(x, y));
         }
@@ -252,8 +255,7 @@ namespace DiagramEditor.Tests
 
         public void Mouse(MouseButtons button, PointF at)
         {
-            Send("OnMouseDown", button, at, 1);
-            Send("OnMouseUp", button, at, 1);
+            Ui.Run(() => Press(button, at));
         }
 
         public void DoubleClick(ShapeNode node, params Action<Form>[] answers)
@@ -261,7 +263,7 @@ namespace DiagramEditor.Tests
             PointF at = new PointF(node.Bounds.X + 5, node.Bounds.Y + node.Bounds.Height - 5);
             Ui.Run(() =>
             {
-                Mouse(MouseButtons.Left, at);
+                Press(MouseButtons.Left, at);
                 Send("OnMouseDown", MouseButtons.Left, at, 2);
                 Send("OnMouseDoubleClick", MouseButtons.Left, at, 2);
                 Send("OnMouseUp", MouseButtons.Left, at, 2);
@@ -293,6 +295,32 @@ namespace DiagramEditor.Tests
         public void Dispose()
         {
             Ui.Run(() => Form.Dispose());
+        }
+
+        /// <summary>Gives the window the input focus, as a window manager does when it is
+        /// clicked, and waits until it is the active form.</summary>
+        public void Focus()
+        {
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            XSetInputFocus(display, Form.Handle, 2, IntPtr.Zero);
+            XCloseDisplay(display);
+            for (int i = 0; i < 50 && System.Windows.Forms.Form.ActiveForm != Form; i++)
+                Ui.Run(() => Thread.Sleep(20));
+        }
+
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XOpenDisplay(IntPtr name);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XCloseDisplay(IntPtr display);
+
+        private void Press(MouseButtons button, PointF at)
+        {
+            Send("OnMouseDown", button, at, 1);
+            Send("OnMouseUp", button, at, 1);
         }
 
         private void Send(string method, MouseButtons button, PointF at, int clicks)

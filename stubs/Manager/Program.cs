@@ -23,12 +23,16 @@ namespace ManagerStandIn
             string fileName = Path.GetFullPath(args.Length > 1 ? args[1] : "panel_script.txt");
             string script = "";
             byte[] buffer = new byte[8000];
+            // The next instance waits before the current one closes, so that clients queued
+            // behind the current one are not turned away.
+            NamedPipeServerStream next = new NamedPipeServerStream("diagrampipe", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances);
             Console.WriteLine("Serving \"diagrampipe\" as " + panel);
             while (true)
             {
-                using (NamedPipeServerStream server = new NamedPipeServerStream("diagrampipe", PipeDirection.InOut))
+                using (NamedPipeServerStream server = next)
                 {
                     server.WaitForConnection();
+                    next = new NamedPipeServerStream("diagrampipe", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances);
                     string message = Encoding.ASCII.GetString(buffer, 0, server.Read(buffer, 0, buffer.Length));
                     string reply = "OK";
                     if (message == "ID")
