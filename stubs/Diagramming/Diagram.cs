@@ -216,16 +216,16 @@ namespace MindFusion.Diagramming
             return !args.Cancel;
         }
 
-        internal void OnLinkCreated(DiagramLink link)
+        internal void OnLinkCreated()
         {
             if (LinkCreated != null)
-                LinkCreated(this, new LinkEventArgs(link));
+                LinkCreated(this, new LinkEventArgs());
         }
 
-        internal void OnLinkDeleted(DiagramLink link)
+        internal void OnLinkDeleted()
         {
             if (LinkDeleted != null)
-                LinkDeleted(this, new LinkEventArgs(link));
+                LinkDeleted(this, new LinkEventArgs());
         }
 
         /// <summary>The topmost node whose bounds, grown by margin, hold the point.</summary>

@@ -277,12 +277,12 @@ namespace MindFusion.Diagramming
             Color = color;
         }
 
-        public float X { get; private set; }
-        public float Y { get; private set; }
-        public bool AllowIncoming { get; private set; }
-        public bool AllowOutgoing { get; private set; }
-        public MarkStyle MarkStyle { get; private set; }
-        public Color Color { get; private set; }
+        internal float X { get; private set; }
+        internal float Y { get; private set; }
+        internal bool AllowIncoming { get; private set; }
+        internal bool AllowOutgoing { get; private set; }
+        internal MarkStyle MarkStyle { get; private set; }
+        internal Color Color { get; private set; }
 
         /// <summary>Fixed: X and Y are diagram units from the node's top-left corner;
         /// Percentile: percent of the node's width and height.</summary>

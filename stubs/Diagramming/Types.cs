@@ -1,9 +1,12 @@
 // Stand-in for the diagramming library's small types (MindFusion.Diagramming, .Layout,
 // .Common.WinForms): enums, event arguments, styles and settings, written for this program.
 using System;
+using System.Runtime.CompilerServices;
 using System.Drawing;
 using System.Windows.Forms;
 using Brush = MindFusion.Drawing.Brush;
+
+[assembly: InternalsVisibleTo("DiagramEditor.Tests")]
 
 namespace MindFusion.Diagramming
 {
@@ -57,12 +60,6 @@ namespace MindFusion.Diagramming
 
     public class LinkEventArgs : EventArgs
     {
-        internal LinkEventArgs(DiagramLink link)
-        {
-            Link = link;
-        }
-
-        public DiagramLink Link { get; private set; }
     }
 
     /// <summary>For ShapeModified, raised when a node's shape is changed by its control points;
@@ -87,7 +84,7 @@ namespace MindFusion.Diagramming
 
     public class InPlaceEditEventArgs : EventArgs
     {
-        public DiagramNode Node { get; set; }
+        public DiagramNode Node { get; private set; }
     }
 
     public class Shape
@@ -97,7 +94,7 @@ namespace MindFusion.Diagramming
             Id = id;
         }
 
-        public string Id { get; private set; }
+        internal string Id { get; private set; }
 
         public static Shape FromId(string id)
         {
