@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -10,6 +11,14 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
     {
         private PictureBox picture = new PictureBox() { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom };
 
+        // Block kinds whose picture stands under another name in the resources.
+        private static readonly Dictionary<string, string> pictures = new Dictionary<string, string>()
+        {
+            { "bi", "ix" }, { "oi", "ox" }, { "tk", "tkx" }, { "ai", "aix" }, { "hv", "hx" }, { "tv", "tx" },
+            { "tvc", "voc" }, { "const", "_const" }, { "shtup", "shtup64" }, { "shtdwn", "shtdwn64" }, { "setr", "rs" },
+            { "asyncp", "async" }, { "cntup", "cntrup" }, { "seto", "_out" }, { "armf", "arm" }, { "shutter", "roleta" }
+        };
+
         public helpwin()
         {
             Text = "Pomoc";
@@ -18,11 +27,12 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         }
 
         /// <summary>
-        /// Shows the program's resource image of that name; false when there is none.
+        /// Shows the picture of that block kind; false when there is none.
         /// </summary>
         public bool SetPicName(string name)
         {
-            Image image = Properties.Resources.ResourceManager.GetObject(name) as Image;
+            string picname;
+            Image image = Properties.Resources.ResourceManager.GetObject(pictures.TryGetValue(name, out picname) ? picname : name) as Image;
             if (image == null)
             {
                 return false;

@@ -83,15 +83,16 @@ namespace DiagramEditor.Tests
         {
             using (Editor editor = new Editor())
             {
-                ShapeNode gate = editor.Place("and", 100, 100);
+                // Inputs and output controls have their pictures under other resource names.
+                ShapeNode input = editor.Place("bi", 100, 100, Answer.Choose(0));
                 Form help = editor.Get<Form>("helpwin");
                 editor.Focus();
                 editor.Click("helpToolStripButton");
                 Assert.False(help.Visible);
-                editor.Mouse(MouseButtons.Left, new System.Drawing.PointF(130, 190));
+                editor.Mouse(MouseButtons.Left, new System.Drawing.PointF(input.Bounds.X + input.Bounds.Width / 2, input.Bounds.Y + input.Bounds.Height / 2));
                 Assert.True(help.Visible);
                 Ui.Run(() => help.Hide());
-                Ui.Run(() => editor.Form.blockstree.SelectedNode = editor.Form.blockstree.Nodes[2].Nodes[0]);
+                Ui.Run(() => editor.Form.blockstree.SelectedNode = editor.Form.blockstree.Nodes[4].Nodes[0]);
                 Assert.True(help.Visible);
                 editor.Click("helpToolStripButton");
                 Assert.False(help.Visible);
