@@ -94,7 +94,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J10_paste_renumbers_the_copies_and_undo_redo_step_through_the_changes()
+        public void J10_paste_renumbers_the_copies_and_undo_redo_step_through_the_edits()
         {
             using (Editor editor = new Editor())
             {
@@ -108,12 +108,21 @@ namespace DiagramEditor.Tests
                 Assert.Equal(new PointF(320, 120), copy.Bounds.Location);
                 Assert.Same(editor.Nodes[5], Assert.Single(copy.IncomingLinks).Origin);
 
+                // Saving stores the panel type in diagram.Tag: that is no edit step.
+                string file = Path.Combine(folder, "pasted.dgr");
+                editor.Click("saveToolStripButton", Answer.File(file));
                 editor.Key(Keys.Control | Keys.Z);
                 Assert.Equal(4, editor.Nodes.Count);
                 editor.Key(Keys.Control | Keys.Z);
                 Assert.Empty(editor.Nodes[3].IncomingLinks);
                 editor.Key(Keys.Control | Keys.Y);
                 editor.Key(Keys.Control | Keys.Y);
+                Assert.Equal(8, editor.Nodes.Count);
+
+                // An opened diagram starts a fresh history.
+                editor.Key(Keys.Control | Keys.Z);
+                editor.Click("openToolStripButton", Answer.File(file));
+                editor.Key(Keys.Control | Keys.Z);
                 Assert.Equal(8, editor.Nodes.Count);
             }
         }

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Linq;
 using System.Xml.Linq;
 using Brush = MindFusion.Drawing.Brush;
 
@@ -137,6 +138,7 @@ namespace MindFusion.Diagramming
         public void LoadFromXml(string fileName)
         {
             DiagramXml.Replace(this, XElement.Load(fileName));
+            UndoManager.Reset();
         }
 
         internal IEnumerable<DiagramItem> Items()
@@ -395,14 +397,16 @@ namespace MindFusion.Diagramming
         }
     }
 
-    /// <summary>Keeps the diagram's states as XML snapshots: a step is recorded when the state
-    /// differs from the last one recorded, which the views check before and after each mouse
-    /// and key action, and Undo and Redo check before they move.</summary>
+    /// <summary>Keeps the diagram's items as XML snapshots: a step is recorded when they
+    /// differ from the last ones recorded, which the views check before and after each mouse
+    /// and key action, and Undo and Redo check before they move. The diagram's Tag is no part
+    /// of a step.</summary>
     public class UndoManager
     {
         private readonly Diagram diagram;
         private readonly List<string> states = new List<string>();
         private int position;
+        private bool fresh;
 
         internal UndoManager(Diagram diagram)
         {
@@ -435,11 +439,25 @@ namespace MindFusion.Diagramming
                 Restore(position + 1);
         }
 
+        /// <summary>Starts a fresh history at the next check, so that what the program changes
+        /// right after a load is no step.</summary>
+        internal void Reset()
+        {
+            fresh = UndoEnabled;
+        }
+
         internal void Commit()
         {
             if (!UndoEnabled)
                 return;
             string state = Snapshot();
+            if (fresh)
+            {
+                fresh = false;
+                states.Clear();
+                states.Add(state);
+                position = 0;
+            }
             if (state == states[position])
                 return;
             states.RemoveRange(position + 1, states.Count - position - 1);
@@ -450,14 +468,18 @@ namespace MindFusion.Diagramming
         private void Restore(int index)
         {
             position = index;
+            object tag = diagram.Tag;
             DiagramXml.Replace(diagram, XElement.Parse(states[index]));
+            diagram.Tag = tag;
             // Images read back may encode differently; keep what the diagram now gives.
             states[index] = Snapshot();
         }
 
         private string Snapshot()
         {
-            return DiagramXml.Write(diagram, diagram.Nodes, true).ToString(SaveOptions.DisableFormatting);
+            XElement state = DiagramXml.Write(diagram, diagram.Nodes, true);
+            state.Attributes().Where(a => a.Name.LocalName.StartsWith("tag")).Remove();
+            return state.ToString(SaveOptions.DisableFormatting);
         }
     }
 }

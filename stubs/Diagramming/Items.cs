@@ -209,13 +209,13 @@ namespace MindFusion.Diagramming
 
         public DiagramNode Origin { get; private set; }
         public DiagramNode Destination { get; private set; }
-        public int OriginIndex { get; private set; }
+        internal int OriginIndex { get; private set; }
 
         /// <summary>The index of the destination's anchor point in its AnchorPattern.</summary>
         public int DestinationIndex { get; private set; }
 
         /// <summary>The route, from the origin's anchor to the destination's.</summary>
-        public List<PointF> ControlPoints { get; private set; }
+        internal List<PointF> ControlPoints { get; private set; }
     }
 
     public class DiagramLinkCollection : List<DiagramLink>
