@@ -2548,10 +2548,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                         {
                             value = dlg.value;
 
-                            // A number outside 1..sectorsnumber leaves the case without changing
-                            // the node.
+                            // A number outside 1..sectorsnumber cancels, as Anuluj does.
                             if (value > sectorsnumber || value < 1)
                             {
+                                cancel = true;
                                 break;
                             }
                             if (tag == "armf")
@@ -2596,6 +2596,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
 
                             if ((value > 4) || (value < 1))
                             {
+                                cancel = true;
                                 break;
                             }
 
@@ -2633,6 +2634,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
 
                                 if ((value > 4) || (value < 1))
                                 {
+                                    cancel = true;
                                     break;
                                 }
 
@@ -3795,7 +3797,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 // examined, so the status is not refreshed while commands are pending.
                 if (cmd.Count > 0)
                 {
-                    command = cmd.Dequeue();
+                    lock (cmd) { command = cmd.Dequeue(); }
                     result = SendCommand(command);
 
                 }
@@ -3804,42 +3806,46 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     // The ID reply names the panel type. A different type switches type and
                     // reloads the lists.
                     result = SendCommand("ID");
-                    if (String.Compare(result, "NeoGSMIP", true) == 0)
+                    // The status, the panel type and the lists belong to the window's thread.
+                    Invoke((MethodInvoker)delegate
                     {
-                        Mconnected = true;
-                        label.Text = "Połączono z NeoGSMIPManager, centrala NeoGSMIP";
-                        if (type != PanelHardType.NEOGSMIP)
+                        if (String.Compare(result, "NeoGSMIP", true) == 0)
                         {
-                            type = PanelHardType.NEOGSMIP;
-                            LoadLists(type);
+                            Mconnected = true;
+                            label.Text = "Połączono z NeoGSMIPManager, centrala NeoGSMIP";
+                            if (type != PanelHardType.NEOGSMIP)
+                            {
+                                type = PanelHardType.NEOGSMIP;
+                                LoadLists(type);
+
+                            }
+                        }
+
+                        if (String.Compare(result, "NeoGSMIP64", true) == 0)
+                        {
+                            Mconnected = true;
+                            label.Text = "Połączono z NeoGSMIPManager64, centrala NeoGSMPIP64";
+                            if (type != PanelHardType.NEOGSMIP64)
+                            {
+                                type = PanelHardType.NEOGSMIP64;
+                                LoadLists(type);
+
+                            }
+                        }
+                        else if (String.Compare(result, "NOCOMM", true) == 0)
+                        {
+                            label.Text = "Brak połączenia z centralą.";
+                            Mconnected = false;
 
                         }
-                    }
-
-                    if (String.Compare(result, "NeoGSMIP64", true) == 0)
-                    {
-                        Mconnected = true;
-                        label.Text = "Połączono z NeoGSMIPManager64, centrala NeoGSMPIP64";
-                        if (type != PanelHardType.NEOGSMIP64)
+                        else if (result == "")
                         {
-                            type = PanelHardType.NEOGSMIP64;
-                            LoadLists(type);
+                            // The message shows only on the change from connected to not connected.
+                            if (Mconnected) { label.Text = "Rozłączono z NeoGSMIPManger"; }
+                            Mconnected = false;
 
                         }
-                    }
-                    else if (String.Compare(result, "NOCOMM", true) == 0)
-                    {
-                        label.Text = "Brak połączenia z centralą.";
-                        Mconnected = false;
-
-                    }
-                    else if (result == "")
-                    {
-                        // The message shows only on the change from connected to not connected.
-                        if (Mconnected) { label.Text = "Rozłączono z NeoGSMIPManger"; }
-                        Mconnected = false;
-
-                    }
+                    });
                 }
 
             }
@@ -3944,8 +3950,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 {
                     // InputID 0 or 1 is cast to the enum; the list order must match NEOGSMIP,
                     // NEOGSMIP64.
-                    type = (PanelHardType)(dlg.InputID);
-                    NewDiagram(type);
+                    // NewDiagram switches the type only when the new diagram is confirmed.
+                    NewDiagram((PanelHardType)(dlg.InputID));
                 }
             }
 
@@ -4021,10 +4027,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         {
 
             //Generate script and send the script to PLC
-            GenerateScript(true);
+            bool generated = GenerateScript(true);
 
-            // Commands are queued only while connected.
-            if (Mconnected == false)
+            // Commands are queued only while connected, and only a generated script.
+            if (Mconnected == false || generated == false)
             {
 
                 return;
@@ -4032,8 +4038,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             else
             {//wysylanie skryptu przez nonblocking pipe
                 // The script is queued before "SAVE"; both leave in this order.
-                cmd.Enqueue(source_vars);
-                cmd.Enqueue("SAVE");
+                lock (cmd)
+                {
+                    cmd.Enqueue(source_vars);
+                    cmd.Enqueue("SAVE");
+                }
             }
 
         }

@@ -15,7 +15,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
 			prompt.Height = 200;
 			prompt.Text = caption;
 			Label textLabel = new Label() { Left = 50, Top = 20, Text = text };
-			NumericUpDown num = new NumericUpDown() { Left = 50, Top = 50, Width = 400 };
+			NumericUpDown num = new NumericUpDown() { Left = 50, Top = 50, Width = 400, Minimum = int.MinValue, Maximum = int.MaxValue };
 			// A button's DialogResult is what ShowDialog returns when that button is clicked.
 			Button confirmation = new Button() { Text = "Ok", Left = 350, Width = 100, Top = 70, DialogResult = DialogResult.OK };
 			Button cancel = new Button() { Text = "Cancel", Top = 70, Left = 200, Width = 100, DialogResult = DialogResult.Cancel };
@@ -26,8 +26,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
 			prompt.Controls.Add(textLabel);
 			prompt.Controls.Add(num);
 
-			// NumericUpDown keeps its default range of 0 to 100 here, so a val outside that range
-			// makes this assignment throw ArgumentOutOfRangeException.
+			// The range is that of int, so any val can be shown and the value read back fits.
 			num.Value = val;
 			DialogResult result = prompt.ShowDialog();
 			if (result == DialogResult.OK)
@@ -37,6 +36,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
 				// default of 0.
 				val = (int)num.Value;
 			}
+			prompt.Dispose();
 			return result;
 		}
 		/// <summary>

@@ -18,6 +18,9 @@ namespace DiagramEditor.Tests
                 Assert.Equal("Opis:", Assert.Single(editor.Nodes).Text);
                 Assert.Equal("NEOGSMIP", editor.Get<object>("type").ToString());
                 Assert.Equal(32, editor.Get<string[]>("InputsList").Length);
+                // Answering No keeps the diagram and its panel type.
+                editor.Click("newToolStripButton", Answer.Choose(1), Answer.Button("No"));
+                Assert.Equal("NEOGSMIP", editor.Get<object>("type").ToString());
 
                 // While connected to the manager, only its panel type can be chosen.
                 editor.Set("Mconnected", true);
@@ -65,16 +68,17 @@ namespace DiagramEditor.Tests
                 Assert.Null(editor.Place("re", 100, 300, Answer.Button("OK")));
                 Assert.Contains("(40) dostępnych przekaźników", Ui.Messages.Last());
 
-                // A zone number out of range leaves the block without a tag.
-                Assert.Null(editor.Place("armf", 100, 500, Answer.Number(5)).Tag);
+                // A zone, group or macro number out of range removes the block.
+                Assert.Null(editor.Place("armf", 100, 500, Answer.Number(5)));
                 Assert.Equal("O;armf;;4", editor.Place("armf", 300, 500, Answer.Number(4)).Tag);
-                Assert.Null(editor.Place("shutter", 500, 500, Answer.Number(0)).Tag);
+                Assert.Null(editor.Place("shutter", 500, 500, Answer.Number(0)));
+                Assert.Null(editor.Place("macro", 900, 500, Answer.Number(5)));
                 Assert.Null(editor.Place("cmpr", 700, 500, Answer.Button("Anuluj")));
 
                 editor.Click("menuItem4", Answer.Button("Yes"));
                 Assert.Null(editor.Place("macro", 100, 100));
                 Assert.Equal("Dostępne tylko dla NeoGSMIP64", editor.Get<ToolStripStatusLabel>("label").Text);
-                Assert.Null(editor.Place("armn", 300, 100, Answer.Number(3)).Tag);
+                Assert.Null(editor.Place("armn", 300, 100, Answer.Number(3)));
             }
         }
 

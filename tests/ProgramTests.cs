@@ -54,6 +54,8 @@ namespace DiagramEditor.Tests
             {
                 ToolStripStatusLabel label = editor.Get<ToolStripStatusLabel>("label");
                 ToolStripButton write = editor.Get<ToolStripButton>("write");
+                bool offThread = false;
+                label.TextChanged += delegate { offThread |= editor.Form.InvokeRequired; };
                 using (new Manager("NeoGSMIP", file))
                 {
                     Assert.StartsWith("NeoGSMIP\0", editor.Form.SendCommand("ID"));
@@ -64,6 +66,9 @@ namespace DiagramEditor.Tests
 
                     ShapeNode input = editor.Place("bi", 100, 100, Answer.Choose(0));
                     ShapeNode output = editor.Place("seto", 300, 100, Answer.Choose(0));
+                    // A script that is not generated is not sent.
+                    editor.Click("write", Answer.Button("OK"));
+                    Assert.Empty(editor.Get<System.Collections.Generic.Queue<string>>("cmd"));
                     editor.Link(input, 0, output, 0);
                     editor.Click("write");
                     WaitFor(() => File.Exists(file));
@@ -75,6 +80,7 @@ namespace DiagramEditor.Tests
                 {
                     WaitFor(() => label.Text == "Brak połączenia z centralą.");
                 }
+                Assert.False(offThread);
             }
         }
 
@@ -137,6 +143,9 @@ namespace DiagramEditor.Tests
             Assert.Equal(42, value);
             Ui.Run(() => clsBLL.ShowDialog(ref value, "Podaj liczbę", "Liczba"), Answer.Button("Cancel"));
             Assert.Equal(42, value);
+            value = 150;
+            Ui.Run(() => clsBLL.ShowDialog(ref value, "Podaj liczbę", "Liczba"), Answer.OK);
+            Assert.Equal(150, value);
         }
     }
 }
