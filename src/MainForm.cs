@@ -1368,7 +1368,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 }
                 catch (IOException ex)
                 {
-                    MessageBox.Show(ex.Message.ToString());
+                    MessageBox.Show(ex.Message);
                 }
 
             }
@@ -2148,7 +2148,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                                 // 500ms".
                                 if (node.Text != null)
                                 {
-                                    stags = node.Text.ToString().Split(' ');
+                                    stags = node.Text.Split(' ');
 
                                 }
                                 val = stags[0];
@@ -2243,7 +2243,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                             {//pobranie nazwy ze sparsowanego retekstu przekaźnika
                                 if (node.Text != null)
                                 {
-                                    stags = node.Text.ToString().Split(' ');
+                                    stags = node.Text.Split(' ');
 
                                 }
                                 val = stags[0];
@@ -2353,7 +2353,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                             {//pobieram nazwe licznika z tekstu bloczka
                                 if (node.Text != null)
                                 {
-                                    stags = node.Text.ToString().Split(' ');
+                                    stags = node.Text.Split(' ');
                                 }
                                 val = stags[0];
                             }
@@ -2368,7 +2368,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                             {
                                 node.Image = Properties.Resources.cntrup;
                             }
-                            else node.Image = node.Image = Properties.Resources.cntdown;
+                            else node.Image = Properties.Resources.cntdown;
                         }
                         
                         else
@@ -2764,10 +2764,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             // Relays, comparators, edges and counters are generated in separate calls (groups R,
             // L, E, C), so each kind is numbered from 0 on its own.
             int timer_fun_cntr = 0, ncnt = 0, nswitch = 0, ncounter = 0;
-            // This local array hides the string field of the same name. Gates build at most four
-            // source terms here, so a fifth incoming link would throw IndexOutOfRangeException;
-            // cline.vars has five slots.
-            string[] source_vars = new string[4];
+            // Gates build at most four source terms here, so a fifth incoming link would throw
+            // IndexOutOfRangeException; cline.vars has five slots.
+            string[] source_terms = new string[4];
             bool incorrect = false;
             foreach (ShapeNode s in diagram.Nodes)
             {
@@ -2840,10 +2839,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                                     {
                                         var block = incommingconnectors[i].Origin;
                                         if (i == incommingconnectors.Count - 1)
-                                        { source_vars[i] = (block.Id) + ";"; }
-                                        else { source_vars[i] = (block.Id) + "&"; }
+                                        { source_terms[i] = (block.Id) + ";"; }
+                                        else { source_terms[i] = (block.Id) + "&"; }
                                         cline.vars[i]=(String)block.Id;
-                                        cline.line = cline.line + source_vars[i];
+                                        cline.line = cline.line + source_terms[i];
                                     }
                                     list.Add(cline);
                                     vars.Add(s.Text);
@@ -2859,10 +2858,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                                     {
                                         var block = incommingconnectors[i].Origin;
                                         if (i == incommingconnectors.Count - 1)
-                                        { source_vars[i] = (block.Id) + ");"; }
-                                        else { source_vars[i] = (block.Id) + "&"; }
+                                        { source_terms[i] = (block.Id) + ");"; }
+                                        else { source_terms[i] = (block.Id) + "&"; }
                                         cline.vars[i]=(String)block.Id;
-                                        cline.line = cline.line + source_vars[i];
+                                        cline.line = cline.line + source_terms[i];
                                     }
                                     list.Add(cline);
                                     vars.Add(s.Text);
@@ -2876,10 +2875,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                                     {
                                         var block = incommingconnectors[i].Origin;
                                         if (i == incommingconnectors.Count - 1)
-                                        { source_vars[i] = (block.Id) + ";"; }
-                                        else { source_vars[i] = (block.Id)+ "|"; }
+                                        { source_terms[i] = (block.Id) + ";"; }
+                                        else { source_terms[i] = (block.Id)+ "|"; }
                                         cline.vars[i]=(String)block.Id;
-                                        cline.line = cline.line + source_vars[i];
+                                        cline.line = cline.line + source_terms[i];
                                     }
                                     list.Add(cline);
                                     vars.Add(s.Text);
@@ -2894,10 +2893,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                                     {
                                         var block = incommingconnectors[i].Origin;
                                         if (i == incommingconnectors.Count - 1)
-                                        { source_vars[i] = (block.Id) + ");"; }
-                                        else { source_vars[i] = (block.Id) + "|"; }
+                                        { source_terms[i] = (block.Id) + ");"; }
+                                        else { source_terms[i] = (block.Id) + "|"; }
                                         cline.vars[i]=(String)block.Id;
-                                        cline.line = cline.line + source_vars[i];
+                                        cline.line = cline.line + source_terms[i];
                                     }
                                     vars.Add(s.Text);
                                     list.Add(cline);
@@ -2912,10 +2911,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                                     {
                                         var block = incommingconnectors[i].Origin;
                                         if (i == incommingconnectors.Count - 1)
-                                        { source_vars[i] = (block.Id) + ";"; }
-                                        else { source_vars[i] = (block.Id) + "^"; }
+                                        { source_terms[i] = (block.Id) + ";"; }
+                                        else { source_terms[i] = (block.Id) + "^"; }
                                         cline.vars[i]=(String)block.Id;
-                                        cline.line = cline.line + source_vars[i];
+                                        cline.line = cline.line + source_terms[i];
                                     }
                                     list.Add(cline);
                                     break;
@@ -2926,9 +2925,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                                     cline.line = s.Text + "=!";
                                     cline.var_count=1;
                                     var block = incommingconnectors[0].Origin;
-                                    source_vars[0] = (block.Id) + ";";
+                                    source_terms[0] = (block.Id) + ";";
                                     cline.vars[0]=(String)block.Id;
-                                    cline.line = cline.line + source_vars[0];
+                                    cline.line = cline.line + source_terms[0];
                                     list.Add(cline);
                                     break;
                                 }
@@ -2941,11 +2940,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                                     {
                                         cline.line = s.Text + "=";
                                         var block = incommingconnectors[0].Origin;
-                                        source_vars[0] = (block.Id) + ";";
+                                        source_terms[0] = (block.Id) + ";";
                                         cline.vars[0]=(String)block.Id;
                                         if ((String)block.Id != "")
                                         {
-                                            cline.line = cline.line + source_vars[0];
+                                            cline.line = cline.line + source_terms[0];
                                             list.Add(cline);
                                             vars.Add(s.Text);
                                         }
@@ -2958,9 +2957,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                                     cline.line = s.Text + "=";
                                     cline.var_count=1;
                                     var block = incommingconnectors[0].Origin;
-                                    source_vars[0] = (block.Id) + ";";
+                                    source_terms[0] = (block.Id) + ";";
                                     cline.vars[0]=(String)block.Id;
-                                    cline.line = cline.line + source_vars[0];
+                                    cline.line = cline.line + source_terms[0];
                                     list.Add(cline);
                                     vars.Add(s.Text);
                                     break;
@@ -3633,22 +3632,21 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                                                         // which is what is saved and sent. It counts
                                                         // characters. scriptlenght is set even when the
                                                         // limits below refuse the script.
-                                                        char[] tmp1 = code_source.ToCharArray();
-                                                        scriptlenght = tmp1.Length;
+                                                        scriptlenght = code_source.Length;
 
 
                                                         // 0xfff is 4095 and 0x7ff is 2047. A 4096-character
                                                         // script is refused for NEOGSMIP64, and a
                                                         // 2048-character one for NEOGSMIP. BASICGSM has no
                                                         // size check.
-                                                        if (type == PanelHardType.NEOGSMIP64 && tmp1.Length > 0xfff)
+                                                        if (type == PanelHardType.NEOGSMIP64 && scriptlenght > 0xfff)
                                                         {
                                                             MessageBox.Show("Przekroczony rozmiar skryptu >4095 bajtów", "Błąd generowania skryptu",
                                                      MessageBoxButtons.OK, MessageBoxIcon.Error);
                                                             return false;
                                                         }
 
-                                                        if (type == PanelHardType.NEOGSMIP && tmp1.Length > 0x7ff)
+                                                        if (type == PanelHardType.NEOGSMIP && scriptlenght > 0x7ff)
                                                         {
                                                             MessageBox.Show("Przekroczony rozmiar skryptu >2047 bajtów", "Błąd generowania skryptu",
                                                      MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -4126,8 +4124,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
 
         private void view_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // 27 is Escape. It clears the tree selection so a right-click no longer drops a block.
-            if (e.KeyChar == 27)
+            // Escape clears the tree selection so a right-click no longer drops a block.
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 blockstree.SelectedNode = null;
             }
@@ -4231,7 +4229,6 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 if (node != null && node.IsSelected && node.Tag != null)
                 {
                     string btag = node.Tag.ToString();
-                    string nodename = node.Text;
                     if (btag != "")
                     {
                         if (helpwin.SetPicName(btag))
@@ -4341,7 +4338,6 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 if (node != null && node.IsSelected && node.Tag != null)
                 {
                     string btag = node.Tag.ToString();
-                    string nodename = node.Text;
                     if (btag != "")
                     {
                         // In help mode, selecting a tree leaf shows its help picture; SetPicName
