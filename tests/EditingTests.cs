@@ -9,7 +9,7 @@ namespace DiagramEditor.Tests
     public class EditingTests
     {
         [Fact]
-        public void J2_new_diagram_from_the_toolbar_asks_the_panel_type_and_loads_its_lists()
+        public void New_diagram_from_the_toolbar_asks_the_panel_type_and_loads_its_lists()
         {
             using (Editor editor = new Editor())
             {
@@ -33,7 +33,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J3_placing_a_block_gives_its_name_tag_and_anchor_pattern()
+        public void Placing_a_block_gives_its_name_tag_and_anchor_pattern()
         {
             using (Editor editor = new Editor())
             {
@@ -50,7 +50,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J3_placing_refuses_duplicates_limits_and_out_of_range_numbers_and_cancel_removes_the_block()
+        public void Placing_refuses_duplicates_limits_and_out_of_range_numbers_and_cancel_removes_the_block()
         {
             using (Editor editor = new Editor())
             {
@@ -83,7 +83,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J4_double_click_edits_a_block_with_its_current_values()
+        public void Double_click_edits_a_block_with_its_current_values()
         {
             using (Editor editor = new Editor())
             {
@@ -123,7 +123,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J5_links_join_anchors_and_delete_renumbers_the_blocks()
+        public void Links_join_anchors_and_delete_renumbers_the_blocks()
         {
             using (Editor editor = new Editor())
             {
@@ -154,7 +154,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J6_generates_the_script_of_a_chain()
+        public void Generates_the_script_of_a_chain()
         {
             using (Editor editor = new Editor())
             {

@@ -34,7 +34,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J7_saves_the_script_with_underscores_kept()
+        public void Saves_the_script_with_underscores_kept()
         {
             using (Editor editor = new Editor())
             {
@@ -49,7 +49,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J8_a_saved_diagram_opens_with_its_blocks_links_and_panel_type()
+        public void A_saved_diagram_opens_with_its_blocks_links_and_panel_type()
         {
             string file = Path.Combine(folder, "chain.dgr");
             string script;
@@ -79,7 +79,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J9_exports_a_one_page_pdf_with_the_picture_of_the_diagram()
+        public void Exports_a_one_page_pdf_with_the_picture_of_the_diagram()
         {
             using (Editor editor = new Editor())
             {
@@ -94,7 +94,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J10_paste_renumbers_the_copies_and_undo_redo_step_through_the_edits()
+        public void Paste_renumbers_the_copies_and_undo_redo_step_through_the_edits()
         {
             using (Editor editor = new Editor())
             {

@@ -46,7 +46,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J11_follows_the_manager_and_writes_the_script_to_it()
+        public void Follows_the_manager_and_writes_the_script_to_it()
         {
             string file = Path.GetTempFileName();
             File.Delete(file);
@@ -85,7 +85,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J12_help_mode_shows_the_picture_of_a_tree_leaf_or_a_block()
+        public void Help_mode_shows_the_picture_of_a_tree_leaf_or_a_block()
         {
             using (Editor editor = new Editor())
             {
@@ -106,7 +106,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J13_about_opens_the_about_box()
+        public void About_opens_the_about_box()
         {
             using (Editor editor = new Editor())
             {
@@ -121,7 +121,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J14_exit_asks_first_and_No_keeps_the_window()
+        public void Exit_asks_first_and_No_keeps_the_window()
         {
             using (Editor editor = new Editor())
             {
@@ -136,7 +136,7 @@ namespace DiagramEditor.Tests
         }
 
         [Fact]
-        public void J15_number_prompt_writes_the_number_back_on_OK_only()
+        public void Number_prompt_writes_the_number_back_on_OK_only()
         {
             int value = 5;
             Ui.Run(() => clsBLL.ShowDialog(ref value, "Podaj liczbę", "Liczba"), Answer.Number(42));

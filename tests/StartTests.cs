@@ -7,7 +7,7 @@ namespace DiagramEditor.Tests
     public class StartTests
     {
         [Fact]
-        public void J1_start_builds_the_window_with_the_NeoGSMIP64_lists_and_the_description_box()
+        public void Start_builds_the_window_with_the_NeoGSMIP64_lists_and_the_description_box()
         {
             using (Editor editor = new Editor())
             {
